@@ -1,0 +1,8 @@
+namespace ch.zentafen.Flares
+{
+  public enum GradientMode
+  {
+    Linear,
+    Circular,
+  }
+}

@@ -1,0 +1,10 @@
+namespace ch.zentafen.Flares
+{
+  public enum OcclusionMode
+  {
+    None,
+    Simple,
+    Accurate,
+    Realistic,
+  }
+}

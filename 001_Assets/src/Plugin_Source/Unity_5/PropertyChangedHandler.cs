@@ -1,0 +1,4 @@
+namespace ch.zentafen.Flares
+{
+  public delegate void PropertyChangedHandler(LensFlareBase sender);
+}

@@ -1,0 +1,9 @@
+namespace ch.zentafen.Flares
+{
+  public enum RenderMode
+  {
+    Standard,
+    MultiCamera,
+    VR,
+  }
+}
