@@ -1,5 +1,7 @@
+using System.Collections;
 using UnityEngine;
 using DG.Tweening;
+using Unity.Notifications.iOS;
 
 public class LvEnd : MonoBehaviour
 {
@@ -137,6 +139,19 @@ public class LvEnd : MonoBehaviour
         if (Application.platform == RuntimePlatform.IPhonePlayer)
         {
             StartCoroutine("IosRequestAuthorization");
+        }
+    }
+
+    IEnumerator IosRequestAuthorization()
+    {
+        AuthorizationOption option = AuthorizationOption.Alert | AuthorizationOption.Badge | AuthorizationOption.Sound;
+        using (AuthorizationRequest request = new AuthorizationRequest(option, false))
+        {
+            while (!request.IsFinished)
+            {
+                yield return null;
+            }
+            print("通知权限: finished " + request.IsFinished + ", granted " + request.Granted + ", error " + request.Error);
         }
     }
 

@@ -576,7 +576,7 @@ namespace ch.zentafen.Flares
             int visibilityCounter = 0;
             visiblePoints.Clear();
 
-            if (OcclusionMode == OcclusionMode.Disabled)
+            if (OcclusionMode == OcclusionMode.None)
             {
                 occludedCenter = CachedTransform.position;
                 OcclusionFactor = 1.0f;

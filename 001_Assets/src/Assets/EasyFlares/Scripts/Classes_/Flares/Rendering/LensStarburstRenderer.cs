@@ -1,0 +1,17 @@
+using System;
+using ch.zentafen.Flares.Persistence;
+
+namespace ch.zentafen.Flares.Render {
+    [Serializable]
+    public class LensStarburstRenderer: FlareBaseRenderer<LensStarburst, RectangleShape> {
+
+        public LensStarburstRenderer(LensStarburst styleElement)
+            : base(styleElement) {
+        }
+
+        public override void Initialize(FlareStyle style, EasyFlares parent) {
+            shaderName = "Easy Flares/Starburst";
+            base.Initialize(style, parent);
+        }
+    }
+}

@@ -1,0 +1,9 @@
+using System;
+
+namespace ch.zentafen.Flares
+{
+	[Serializable]
+	public class LensStarburst: LensFlareBase
+	{
+	}
+}
