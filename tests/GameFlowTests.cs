@@ -1,10 +1,124 @@
 using System.IO;
 using UnityEngine;
 using UnityEngine.Rendering;
+using UnityEngine.UI;
 using Xunit;
 
 public class GameFlowTests : GameTest
 {
+    [Fact]
+    public void G1_BootCreatesTheSaveSizesTheCameraAndLoadsLevelOneWithItsSettings()
+    {
+        MainScene.Build();
+        PlayerPrefs.SetInt("s3", 1);
+        PlayerPrefs.SetInt("s76", 1);
+        Screen.height = 2340;
+        var lv = ((GameObject)Resources.Load("Prefabs/Lv/Lv51")).GetComponent<LevelSettings>();
+        (lv.FoodNameA, lv.foodSize, lv.dropLimit) = (new[] { "Toast" }, 0.5f, new Vector2(-0.5f, 0.3f));
+        (lv.ifPassLevelCanGetStar, lv.starPos, lv.starSize, lv.ifMutipleFood) = (true, Vector3.one, 0.35f, true);
+        MainScene.Activate();
+        Host.Frame();
+        Assert.Equal((1, 0, 1, 1, 2), (PlayerPrefs.GetInt("nowLv"), PlayerPrefs.GetInt("playedLv"), PlayerPrefs.GetInt("ifVib"), PlayerPrefs.GetInt("ifMusic"), MainCtrl.starCount));
+        Assert.False(AudioListener.pause);
+        Assert.Equal(2340 / 1080f * 4.73f, Camera.main.orthographicSize, 3);
+        Assert.Equal(4.73f, GameCameraSet._W_half, 3);
+        Assert.Equal("Lv51(Clone)", MainCtrl._self.playingGame.name);
+        Assert.Equal(new[] { "Toast" }, MainCtrl.FoodNameA);
+        Assert.Equal((0.5f, new Vector2(-0.5f, 0.3f)), (MainCtrl.FoodSize, MainCtrl.DropLimit));
+        Assert.Equal((true, Vector3.one, 0.35f, true), (MainCtrl.ifPassLevelCanGetStar, MainCtrl.starPos, MainCtrl.starSize, MainCtrl.ifMutipleFood));
+        Assert.Equal((false, 0.5f), (MainCtrl.ifStayCanWin, MainCtrl.stayTimeToWin));
+    }
+
+    [Fact]
+    public void G1_BootReadsTheSavedLevelMusicOffAndStarCount()
+    {
+        MainScene.Build();
+        foreach (var (key, value) in new[] { ("nowLv", 2), ("playedLv", 3), ("ifVib", 0), ("ifMusic", 0), ("starCount", 5), ("s1", 1) })
+            PlayerPrefs.SetInt(key, value);
+        MainScene.Activate();
+        Assert.True(AudioListener.pause);
+        Assert.False(MainCtrl.ifVib || MainCtrl.ifMusic);
+        Assert.Equal((2, 3, 5), (MainCtrl.nowLv, MainCtrl.playedLv, MainCtrl.starCount));
+        Assert.Equal("Lv4(Clone)", MainCtrl._self.playingGame.name);
+    }
+
+    [Fact]
+    public void G2_MenuBoundsLastAndNextByProgressAndAChangedLevelReloads()
+    {
+        MainScene.Build();
+        PlayerPrefs.SetInt("nowLv", 1);
+        PlayerPrefs.SetInt("playedLv", 1);
+        MainScene.Activate();
+        var menu = LvChoose._self;
+        GameObject last = MainScene.Get<GameObject>(menu, "btn_last"), next = MainScene.Get<GameObject>(menu, "btn_next");
+        menu.OnBtnMore();
+        Assert.Equal(("1", "早餐故事", false, true), (menu.lvNum.text, menu.lvTitle.text, last.activeSelf, next.activeSelf));
+        menu.OnNextLv();
+        Assert.Equal(("2", "xx呐喊", true, false), (menu.lvNum.text, menu.lvTitle.text, last.activeSelf, next.activeSelf));
+        MainCtrl.debugMode = true;
+        menu.OnNextLv();
+        Assert.True(next.activeSelf);
+        menu.OnGoLevel();
+        Host.Frame();
+        Assert.Equal("Lv33(Clone)", MainCtrl._self.playingGame.name);
+        Assert.True(MainCtrl.nowFood == null && !MainCtrl.ifGaming && !menu.lvNum.gameObject.activeSelf);
+        Host.Run(1);
+        Assert.False(MainCtrl.ifGaming);
+    }
+
+    [Fact]
+    public void G2_GoFadesTheMenuOutStartsPlayAndServesOneFood()
+    {
+        Boot();
+        LvChoose._self.OnBtnMore();
+        LvChoose._self.OnGoLevel();
+        var food = MainCtrl.nowFood;
+        LvChoose._self.OnGoLevel();
+        Host.Run(0.25f);
+        var bg = MainScene.Get<GameObject>(LvChoose._self, "btn_bg");
+        Assert.Equal(0.475f, bg.GetComponent<Image>().color.a, 2);
+        Assert.False(MainCtrl.ifGaming);
+        Host.Run(0.3f);
+        Assert.True(MainCtrl.ifGaming && !bg.activeSelf && food != null);
+        Assert.Same(food, MainCtrl.nowFood);
+    }
+
+    [Fact]
+    public void G10_NextLevelStopsTheMusicHidesTheScreenAndLoadsLevelTwo()
+    {
+        Boot();
+        Play();
+        MainCtrl._self.GameWin();
+        Host.Frame();
+        var bgm = LvComplete._self.GetComponents<AudioSource>()[1];
+        Assert.True(bgm.isPlaying);
+        LvComplete._self.OnNextLvBtnClick();
+        Host.Frame();
+        Assert.False(bgm.isPlaying);
+        Assert.True(MainScene.Get<GameObject>(LvChoose._self, "btn_more").activeSelf);
+        Assert.False(LvComplete._self.screenShot.activeSelf || LvComplete._self.btn_Canvas.activeSelf || LvComplete._self.vfx_white.activeSelf);
+        Assert.Equal("Lv4(Clone)", MainCtrl._self.playingGame.name);
+    }
+
+    [Fact]
+    public void G11_SkipByAdSavesProgressAsForAPassAndLoadsTheNextLevel()
+    {
+        Boot();
+        var menu = LvChoose._self;
+        menu.OnBtnMore();
+        menu.OnBtnAD();
+        Host.Frame();
+        Assert.Contains("[GoogleFirebase] AnalyticsLvPassByAd 1", Host.Log);
+        Assert.Equal((1, 2, 1, 2), (PlayerPrefs.GetInt("playedLv"), PlayerPrefs.GetInt("nowLv"), MainCtrl.playedLv, MainCtrl.nowLv));
+        Assert.False(AudioListener.pause || MainCtrl.ifGaming);
+        Assert.Equal("Lv4(Clone)", MainCtrl._self.playingGame.name);
+        menu.OnBtnAD();
+        menu.OnLastLv();
+        menu.OnLastLv();
+        menu.OnBtnAD();
+        Assert.Equal((2, 2), (PlayerPrefs.GetInt("playedLv"), PlayerPrefs.GetInt("nowLv")));
+    }
+
     [Fact]
     public void G3_SettingsSwitchMusicAndVibrationAndSaveThem()
     {
