@@ -725,7 +725,7 @@ namespace ch.zentafen.Flares
                 InitCircleLookup(occulsionRadius, occulsionResolution);
             }
 
-            var rad = circlePositions[ index] * radius;
+            var rad = circlePositions[ index];
             var referencePoint = ( CachedCameraTransform.position - center ).normalized;
 
             if ( referencePoint == Vector3.zero)
