@@ -28,7 +28,7 @@ public class Lv73 : MonoBehaviour
 
         if(_diffDays < 0)
         {
-            _diffDays += 365;
+            _diffDays = _day.AddYears(1).Subtract(_today).Days;
         }
 
         _t1.GetComponent<Text>().text = _diffDays.ToString();
