@@ -17,7 +17,6 @@ namespace Unity.Notifications.iOS
         public bool IsFinished => Time.frameCount > frame;
         public bool Granted => false;
         public string Error => "";
-        public string DeviceToken => "";
         public void Dispose() { }
     }
 }

@@ -113,6 +113,5 @@ namespace UnityEngine
         public void SetTexture(string name, Texture v) => props.SetTexture(name, v);
         public void EnableKeyword(string k) => keywords.Add(k);
         public void DisableKeyword(string k) => keywords.Remove(k);
-        public bool IsKeywordEnabled(string k) => keywords.Contains(k);
     }
 }

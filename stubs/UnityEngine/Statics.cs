@@ -20,7 +20,6 @@ namespace UnityEngine
         public static Vector3 mousePosition { get; set; }
         public static Gyroscope gyro { get; } = new Gyroscope();
 
-        public static bool GetMouseButton(int button) => pressed[button];
         public static bool GetMouseButtonDown(int button) => downFrame[button] == Time.frameCount;
         public static bool GetMouseButtonUp(int button) => upFrame[button] == Time.frameCount;
 
