@@ -15,8 +15,6 @@ public class FoodTests : GameTest
         return food;
     }
 
-    static void Near(Vector3 expected, Vector3 actual) => Assert.True(Vector3.Distance(expected, actual) < 1e-3f, $"{expected} != {actual}");
-
     [Fact]
     public void G4_ServesALevelFoodOnTheChopsticksThenAllowsAiming()
     {

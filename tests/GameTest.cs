@@ -62,4 +62,24 @@ public abstract class GameTest
         rb.velocity = Vector3.zero;
         return rb;
     }
+
+    // A food-like body: on layer 9 (or another), with a box collider and a rigidbody, at (x, y).
+    protected static Rigidbody Food(float x = 0, float y = 0, int layer = 9)
+    {
+        var f = new GameObject("food") { layer = layer };
+        f.AddComponent<BoxCollider>();
+        f.transform.position = new Vector3(x, y, 0);
+        return f.AddComponent<Rigidbody>();
+    }
+
+    // The physics message the host sends: a Collision for OnCollision*, the collider for OnTrigger*.
+    protected static void Send(UnityEngine.Object to, string msg, UnityEngine.Object by)
+    {
+        GameObject t = to as GameObject ?? ((Component)to).gameObject, b = by as GameObject ?? ((Component)by).gameObject;
+        t.SendMessage(msg, msg[2] == 'C' ? new Collision(b) : b.GetComponent<Collider>());
+    }
+
+    protected static void Near(Vector3 want, Vector3 got, float d = 0.001f) => Assert.True((want - got).magnitude < d, $"{want} != {got}");
+
+    protected static bool Won => Host.Log.Exists(l => l.StartsWith("[GoogleFirebase] AnalyticsLvTimes"));
 }

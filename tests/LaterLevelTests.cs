@@ -5,20 +5,9 @@ using Xunit;
 
 public class LaterLevelTests : GameTest
 {
-    static GameObject Food()
-    {
-        var f = new GameObject("food") { layer = 9 };
-        f.AddComponent<BoxCollider>();
-        f.AddComponent<Rigidbody>();
-        return f;
-    }
-    static void Send(GameObject to, string msg, GameObject by) =>
-        to.SendMessage(msg, msg[2] == 'C' ? new Collision(by) : by.GetComponent<Collider>());
-    static void Near(Vector3 want, Vector3 got, float d = 0.01f) => Assert.True((want - got).magnitude < d, $"{want} != {got}");
     // Child parts of c's object, set into c's fields of the same names.
     static GameObject[] Parts(Component c, params string[] fields) =>
         Array.ConvertAll(fields, f => { var g = Part(f, c.gameObject); MainScene.Set(c, f, g); return g; });
-    static bool Won => Host.Log.Exists(l => l.StartsWith("[GoogleFirebase] AnalyticsLvTimes"));
 
     [Fact]
     public void Lv50_AnimatorSwitchesIdleAndShakeAfterEachStatesTime()
@@ -97,7 +86,7 @@ public class LaterLevelTests : GameTest
         Near(new Vector3(0, -7.1f, 0), c._needle.transform.position);
         Near(new Vector3(0, -2, 0), c.blackBar.transform.position);
         Assert.True(c.bubbleA[0].activeSelf && !c.bubbleA[1].activeSelf);
-        c._needle.NeedleEndTrigger(Food().GetComponent<Rigidbody>());
+        c._needle.NeedleEndTrigger(Food());
         Host.Run(2.9f);
         Assert.Equal(Vector3.one * 0.6f, c.bubbleEnd.transform.localScale);
         Assert.True(Won && !c.bubbleA[0].activeSelf);

@@ -11,18 +11,6 @@ public class LevelTests : GameTest
     // Finds the clones a level makes.
     class Seen : MonoBehaviour { public static List<GameObject> All = new(); void Awake() => All.Add(gameObject); }
 
-    static GameObject Food(float x = 0, float y = 0)
-    {
-        var f = new GameObject("food") { layer = 9 };
-        f.AddComponent<BoxCollider>();
-        f.AddComponent<Rigidbody>();
-        f.transform.position = new Vector3(x, y, 0);
-        return f;
-    }
-    static void Hit(GameObject target, GameObject by) => target.SendMessage("OnCollisionEnter", new Collision(by));
-    static void Enter(GameObject target, GameObject by) => target.SendMessage("OnTriggerEnter", by.GetComponent<Collider>());
-    static void Near(Vector3 want, Vector3 got, float d = 0.05f) => Assert.True((want - got).magnitude < d, $"{want} != {got}");
-    static bool Won => Host.Log.Exists(l => l.StartsWith("[GoogleFirebase] AnalyticsLvTimes"));
 
     [Fact]
     public void Lv4_HeadSwapsWhileTheFoodIsASausage()
@@ -79,12 +67,12 @@ public class LevelTests : GameTest
         for (int i = 0; i < 3; i++)
         {
             Host.Run(1.1f);
-            Enter(lv, food);
-            Enter(lv, food);
+            Send(lv, "OnTriggerEnter", food);
+            Send(lv, "OnTriggerEnter", food);
             Assert.False(bullets[i].activeSelf);
             Assert.Equal(i == 2, star.activeSelf);
         }
-        Assert.Equal(new Vector3(56, 56, 0), food.GetComponent<Rigidbody>().velocity);
+        Assert.Equal(new Vector3(56, 56, 0), food.velocity);
         Assert.True(boom.isPlaying);
     }
 
@@ -108,8 +96,8 @@ public class LevelTests : GameTest
         Assert.False(sfx.isPlaying || star.activeSelf);
         for (int i = 1; i <= 5; i++)
         {
-            Hit(lv, Food());
-            Hit(lv, Food());
+            Send(lv, "OnCollisionEnter", Food());
+            Send(lv, "OnCollisionEnter", Food());
             Host.Run(1.1f);
             Assert.Equal(i % 2 == 1, c._open.activeSelf);
             Assert.Equal(i % 2 == 0, c._close.activeSelf);
@@ -186,20 +174,20 @@ public class LevelTests : GameTest
         clock.SetActive(true);
         MainCtrl.ifGaming = true;
         Host.Run(2.9f);
-        Hit(side["M"], Food());
+        Send(side["M"], "OnCollisionEnter", Food());
         Assert.True(sfx[0].isPlaying && !sfx[1].isPlaying && !sfx[3].isPlaying);
         Host.Run(0.2f);
         Assert.True(sfx[1].isPlaying);
-        Hit(side["L"], Food());
+        Send(side["L"], "OnCollisionEnter", Food());
         Assert.True(sfx[3].isPlaying && !sfx[1].isPlaying);
         Host.Run(3.1f);
         Assert.True(sfx[2].isPlaying);
         Near(new Vector3(0, -0.15f, 0), clock.transform.position);
-        Hit(side["R"], Food());
+        Send(side["R"], "OnCollisionEnter", Food());
         Host.Run(3.1f);
         Near(new Vector3(0, -0.5f, 0), clock.transform.position);
         Assert.False(lv.endRigid.activeSelf || GetStar.ifStarAni);
-        Hit(side["M"], Food());
+        Send(side["M"], "OnCollisionEnter", Food());
         Assert.True(lv.endRigid.activeSelf && GetStar.ifStarAni && !sfx[2].isPlaying);
         Host.Run(1.1f);
         Near(new Vector3(1, -4.7f, 0), clock.transform.position);
@@ -222,11 +210,11 @@ public class LevelTests : GameTest
         Assert.Equal(2.5f, ball.position.y, 0.3f);
         Assert.Equal(0, ball.position.x);
         Assert.True(ball.velocity.y > 8);
-        Hit(lv, Food());
+        Send(lv, "OnCollisionEnter", Food());
         Host.Run(1.1f);
         Assert.False(Won || sfx.isPlaying);
-        Hit(lv, c.ball);
-        Hit(lv, c.ball);
+        Send(lv, "OnCollisionEnter", c.ball);
+        Send(lv, "OnCollisionEnter", c.ball);
         Assert.True(sfx.isPlaying && !c.ballImgSD.activeSelf);
         Host.Run(0.9f);
         Assert.False(Won);
@@ -284,17 +272,17 @@ public class LevelTests : GameTest
         MakeNeedle("needle", lv, out var tip);
         lv.SetActive(true);
         Host.Run(1.1f);
-        Enter(lv, Food());
+        Send(lv, "OnTriggerEnter", Food());
         Host.Run(0.7f);
         Assert.Equal(2.5f, Mathf.Abs(lv.transform.position.x), 0.01f);
-        Enter(lv, Food());
+        Send(lv, "OnTriggerEnter", Food());
         Host.Run(0.4f);
         Assert.Equal(2.5f, Mathf.Abs(lv.transform.position.x), 0.01f);
-        Enter(lv, Food());
+        Send(lv, "OnTriggerEnter", Food());
         Host.Run(0.7f);
         Assert.Equal(0, lv.transform.position.x, 0.01f);
         Assert.False(c.firework.activeSelf);
-        Enter(tip, Food());
+        Send(tip, "OnTriggerEnter", Food());
         Host.Frame();
         Assert.True(c.firework.activeSelf);
     }
@@ -333,7 +321,7 @@ public class LevelTests : GameTest
         Host.Run(32);
         Near(new Vector3(0, 1.26f, 0), c.R_hand.transform.position);
         Assert.Equal(-2.16f, c.sun.transform.position.y, 0.001f);
-        Enter(tip, Food());
+        Send(tip, "OnTriggerEnter", Food());
         Host.Run(14.9f);
         Near(new Vector3(1.31f, 0.26f, 0), c.R_hand.transform.position);
         Assert.False(Won);
@@ -383,9 +371,9 @@ public class LevelTests : GameTest
         lv.AddComponent<Lv44_kuang>();
         lv.SetActive(true);
         Host.Frame();
-        Hit(lv, new GameObject("wall"));
+        Send(lv, "OnCollisionEnter", new GameObject("wall"));
         Assert.False(sfx.isPlaying);
-        Hit(lv, Food());
+        Send(lv, "OnCollisionEnter", Food());
         Assert.True(sfx.isPlaying);
     }
 
@@ -426,8 +414,8 @@ public class LevelTests : GameTest
         c._parent = Part("fishes", lv).transform;
         lv.SetActive(true);
         Host.Run(5.1f);
-        Hit(lv, Food());
-        Hit(lv, Food());
+        Send(lv, "OnCollisionEnter", Food());
+        Send(lv, "OnCollisionEnter", Food());
         Assert.Equal(1, c._parent.childCount);
         var fish = c._parent.GetChild(0).GetComponent<Rigidbody>();
         Assert.Equal("f1(Clone)", fish.name);
@@ -435,7 +423,7 @@ public class LevelTests : GameTest
         Assert.Equal(2 + 3 * 1.5f, fish.velocity.y, 0.1f);
         Assert.InRange(fish.transform.localScale.x, 0.69f, 0.86f);
         Host.Run(3.6f);
-        Hit(lv, Food());
+        Send(lv, "OnCollisionEnter", Food());
         Assert.Equal("f2(Clone)", c._parent.GetChild(1).name);
         fish.SendMessage("OnTriggerExit", lv.GetComponent<Collider>());
         Host.Frame();
@@ -464,8 +452,8 @@ public class LevelTests : GameTest
         Assert.True(c.fixCollider.activeSelf);
         var food = Food(3, 3);
         var other = Food(3, 3);
-        Enter(c.fixCollider, food);
-        Enter(c.fixCollider, other);
+        Send(c.fixCollider, "OnTriggerEnter", food);
+        Send(c.fixCollider, "OnTriggerEnter", other);
         Assert.Null(other.GetComponent<HingeJoint>());
         Assert.Equal(c.fixCollider.GetComponent<Rigidbody>(), food.GetComponent<HingeJoint>().connectedBody);
         Host.Run(7.9f);
@@ -500,20 +488,20 @@ public class LevelTests : GameTest
         Host.Run(1.1f);
         Assert.Equal(-1.1f, c.cloud1.transform.position.x, 0.05f);
         Assert.InRange(c.duck.transform.position.y, -6, -5.8f);
-        Enter(trigger, Food());
+        Send(trigger, "OnTriggerEnter", Food());
         Assert.True(c.ifLaser);
         Host.Run(5.1f);
         Near(new Vector3(-3.9f, -3.4f, -7.12f), c.superMan.transform.position);
-        Hit(head, Food());
+        Send(head, "OnCollisionEnter", Food());
         Assert.False(c.ifLaser);
         Host.Run(1.6f);
         Near(new Vector3(-9, -10, -7.12f), c.superMan.transform.position);
-        Enter(trigger, Food());
+        Send(trigger, "OnTriggerEnter", Food());
         Assert.False(c.ifLaser);
         Host.Run(3.5f);
-        Enter(trigger, Food());
+        Send(trigger, "OnTriggerEnter", Food());
         Assert.True(c.ifLaser);
-        var food = Food(1, 2).GetComponent<Rigidbody>();
+        var food = Food(1, 2);
         food.velocity = new Vector3(4, 0, 3);
         c.FoodDestroy(food);
         Assert.Equal(2, Seen.All.Count);

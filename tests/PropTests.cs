@@ -3,16 +3,6 @@ using Xunit;
 
 public class PropTests : GameTest
 {
-    static Rigidbody Food(float x = 0, int layer = 9)
-    {
-        var f = new GameObject("food") { layer = layer };
-        f.AddComponent<BoxCollider>();
-        f.transform.position = new Vector3(x, 0, 0);
-        return f.AddComponent<Rigidbody>();
-    }
-    static void Send(Component to, string msg, Rigidbody by) =>
-        to.SendMessage(msg, msg[2] == 'C' ? new Collision(by.gameObject) : by.GetComponent<Collider>());
-    static void Near(Vector3 want, Vector3 got) => Assert.True((want - got).magnitude < 0.001f, $"{want} != {got}");
 
     [Fact]
     public void Needle_PinsAFoodOnceWithAHinge()
@@ -30,7 +20,7 @@ public class PropTests : GameTest
         n.SetActive(true);
         var food = Food(1);
         Send(body, "OnTriggerEnter", food);
-        Send(end, "OnTriggerEnter", Food(1, 0));
+        Send(end, "OnTriggerEnter", Food(1, 0, 0));
         Assert.Empty(needle.needleTargetList);
         Send(end, "OnTriggerEnter", food);
         Send(end, "OnTriggerEnter", food);
@@ -50,7 +40,7 @@ public class PropTests : GameTest
         p.SetActive(true);
         var food = Food(2);
         food.mass = 2;
-        var rock = Food(2, 0);
+        var rock = Food(2, 0, 0);
         Send(p.transform, "OnTriggerStay", food);
         Send(p.transform, "OnTriggerStay", rock);
         Host.Frame();
@@ -81,7 +71,7 @@ public class PropTests : GameTest
         b.AddComponent<BounceDirection>().bounceSpeed = new Vector3(0, 5, 0);
         b.SetActive(true);
         var food = Food();
-        var rock = Food(0, 0);
+        var rock = Food(0, 0, 0);
         food.velocity = rock.velocity = Vector3.right;
         Send(b.transform, "OnCollisionEnter", food);
         Send(b.transform, "OnCollisionEnter", rock);
