@@ -145,9 +145,11 @@ public class GameFlowTests : GameTest
         Play();
         string shot = Path.Combine(Application.temporaryCachePath, "shared img.png");
         File.Delete(shot);
+        Host.Run(3);
         MainCtrl._self.GameWin();
         Host.Frame();
         Assert.Contains("[GoogleFirebase] AnalyticsLvTimes 1 1", Host.Log);
+        Assert.Contains("[GoogleFirebase] AnalyticsLvTime 1 3", Host.Log);
         Assert.Equal(1, PlayerPrefs.GetInt("playedLv"));
         Assert.Equal(2, PlayerPrefs.GetInt("nowLv"));
         Assert.Equal("早餐故事", LvComplete._self.lvTitle.text);
@@ -156,6 +158,12 @@ public class GameFlowTests : GameTest
         Assert.Equal(new byte[] { 0x89, (byte)'P', (byte)'N', (byte)'G' }, File.ReadAllBytes(shot)[..4]);
         Host.Frame();
         Assert.True(MainCtrl._self.playingGame == null && MainCtrl.nowFood == null);
+        LvComplete._self.OnNextLvBtnClick();
+        Host.Frame();
+        Play();
+        Host.Run(2);
+        MainCtrl._self.GameWin();
+        Assert.Contains("[GoogleFirebase] AnalyticsLvTime 2 2", Host.Log);
     }
 
     [Fact]

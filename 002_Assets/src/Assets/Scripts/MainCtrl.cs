@@ -307,5 +307,6 @@ public class MainCtrl : MonoBehaviour
         }
         failADCount = Mathf.Max(failADCount, 0);
         failTimes = 0;
+        lvTime = 0;
     }
 }
