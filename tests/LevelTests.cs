@@ -465,9 +465,10 @@ public class LevelTests : GameTest
     }
 
     [Fact]
-    public void Lv49_DuckCloudsSupermanDownAndAshFromTheLaser()
+    public void Lv49_DuckCloudsSupermanDownAndTheLaserBurnsFoodToAsh()
     {
         Boot();
+        Play();
         Seen.All.Clear();
         var lv = Part("Lv49");
         var c = lv.AddComponent<Lv49>();
@@ -480,6 +481,7 @@ public class LevelTests : GameTest
         (c.foodAsh = ash.AddComponent<Rigidbody>()).isKinematic = true;
         ash.AddComponent<Lv49_ash>();
         ash.AddComponent<Seen>();
+        c.laser.AddComponent<Lv49_laser>().lv49ctr = c;
         var trigger = Part("trigger", lv);
         trigger.AddComponent<Lv49_trigger>().lv49ctr = c;
         var head = Part("head", c.superMan);
@@ -488,28 +490,35 @@ public class LevelTests : GameTest
         Host.Run(1.1f);
         Assert.Equal(-1.1f, c.cloud1.transform.position.x, 0.05f);
         Assert.InRange(c.duck.transform.position.y, -6, -5.8f);
+        var food = MainCtrl.nowFood;
+        Send(c.laser, "OnTriggerEnter", food._base);
+        Assert.True(Seen.All.Count == 0 && MainCtrl.nowFood == food);
         Send(trigger, "OnTriggerEnter", Food());
         Assert.True(c.ifLaser);
-        Host.Run(5.1f);
+        food._base.transform.position = new Vector3(1, 2, 0);
+        food.baseRigi.velocity = new Vector3(4, 0, 3);
+        Send(c.laser, "OnTriggerEnter", food._base);
+        Assert.Equal(2, Seen.All.Count);
+        Near(new Vector3(1, 2, 5), Seen.All[1].transform.position);
+        Assert.Equal(new Vector3(2, 0, 0), Seen.All[0].GetComponent<Rigidbody>().velocity);
+        Assert.True(MainCtrl.nowFood != food && MainCtrl.nowFood);
+        Host.Run(1.9f);
+        Assert.True(Seen.All[0] && Seen.All[1]);
+        Host.Run(0.2f);
+        Assert.False(Seen.All[0] || Seen.All[1]);
+        Host.Run(3);
         Near(new Vector3(-3.9f, -3.4f, -7.12f), c.superMan.transform.position);
         Send(head, "OnCollisionEnter", Food());
         Assert.False(c.ifLaser);
         Host.Run(1.6f);
         Near(new Vector3(-9, -10, -7.12f), c.superMan.transform.position);
+        food = MainCtrl.nowFood;
+        Send(c.laser, "OnTriggerEnter", food._base);
+        Assert.True(Seen.All.Count == 2 && MainCtrl.nowFood == food);
         Send(trigger, "OnTriggerEnter", Food());
         Assert.False(c.ifLaser);
         Host.Run(3.5f);
         Send(trigger, "OnTriggerEnter", Food());
         Assert.True(c.ifLaser);
-        var food = Food(1, 2);
-        food.velocity = new Vector3(4, 0, 3);
-        c.FoodDestroy(food);
-        Assert.Equal(2, Seen.All.Count);
-        Near(new Vector3(1, 2, 5), Seen.All[1].transform.position);
-        Assert.Equal(new Vector3(2, 0, 0), Seen.All[0].GetComponent<Rigidbody>().velocity);
-        Host.Run(1.9f);
-        Assert.True(Seen.All[0] && Seen.All[1]);
-        Host.Run(0.2f);
-        Assert.False(Seen.All[0] || Seen.All[1]);
     }
 }
