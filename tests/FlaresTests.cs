@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Globalization;
 using System.Reflection;
 using ch.zentafen.Flares;
 using ch.zentafen.Flares.Persistence;
@@ -92,18 +93,18 @@ public class FlaresTests : GameTest
         var e = Emitter(new Vector3(2, 1, 20));
         Host.Frame();
         Assert.Equal(new[] {
-            "DrawMesh RectangleFlare cam=Main shader=Easy Flares/Dirt pos=(0, 0, 0.5)",
-            "DrawMesh PolygonFlare_N_6 cam=Main shader=Easy Flares/Ghost pos=(-0.03, -0.01, 0.5)",
-            "DrawTexture UnityWhite shader=Easy Flares/Glow rect=(436.28, 396.86, 540, 960)",
-            "DrawTexture UnityWhite shader=Easy Flares/Starburst rect=(436.28, 396.86, 540, 960)" }, Host.DrawLog);
+            "DrawMesh RectangleFlare cam=Main shader=Easy Flares/Dirt pos=(0, 0, 0.5) tint=0.1",
+            "DrawMesh PolygonFlare_N_6 cam=Main shader=Easy Flares/Ghost pos=(-0.03, -0.01, 0.5) tint=0.1",
+            "DrawMesh RectangleFlare cam=Main shader=Easy Flares/Glow pos=(0, 0, 0.5) tint=0.1",
+            "DrawMesh RectangleFlare cam=Main shader=Easy Flares/Starburst pos=(0, 0, 0.5) tint=0.1" }, Host.DrawLog);
         e.CameraMode = RenderMode.VR;
         e.SecondaryRenderCamera = Cam("Right", Vector3.right);
         Host.Frame();
-        Assert.Contains("DrawMesh RectangleFlare cam=Right shader=Easy Flares/Dirt pos=(1, 0, 0.5)", Host.DrawLog);
+        Assert.Contains("DrawMesh RectangleFlare cam=Right shader=Easy Flares/Dirt pos=(1, 0, 0.5) tint=0.19", Host.DrawLog);
         e.Style.FlareElements[2].isSolo = true;
         Host.DrawLog.Clear();
         Host.Frame();
-        Assert.Equal("DrawTexture UnityWhite shader=Easy Flares/Glow rect=(436.28, 396.86, 540, 960)", Assert.Single(Host.DrawLog));
+        Assert.Equal(new[] { "Main shader=Easy Flares/Glow", "Right shader=Easy Flares/Glow" }, Host.DrawLog.ConvertAll(l => l.Split(" cam=")[1].Split(" pos")[0]));
     }
 
     [Fact]
@@ -115,8 +116,8 @@ public class FlaresTests : GameTest
         {
             Host.DrawLog.Clear();
             Host.Frame();
-            var r = (LensGlowRenderer)Renderers(e)[2];
-            return r.materialProperties.GetColor(r._TintColor).a;
+            var line = Host.DrawLog.Find(l => l.Contains("Glow"));
+            return line == null ? 0 : float.Parse(line.Split("tint=")[1], CultureInfo.InvariantCulture);
         }
         Assert.Equal(0.1f, Alpha(), 4);
         Assert.Equal(0.19f, Alpha(), 4);
@@ -134,7 +135,6 @@ public class FlaresTests : GameTest
         Assert.DoesNotContain(Host.DrawLog, l => l.Contains("Glow"));
         glow.UseOcclusion = false;
         Assert.Equal(0.15f, Alpha(), 4);
-        Assert.Contains(Host.DrawLog, l => l.Contains("Glow"));
     }
 
     [Fact]

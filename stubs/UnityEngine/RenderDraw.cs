@@ -18,7 +18,7 @@ namespace UnityEngine
             Host.DrawLog.Add(FormattableString.Invariant($"DrawTexture {texture?.name} shader={mat?.shader?.name} rect=({r.x:0.##}, {r.y:0.##}, {r.width:0.##}, {r.height:0.##})"));
 
         public static void DrawMesh(Mesh mesh, Matrix4x4 matrix, Material material, int layer, Camera camera, int submeshIndex, MaterialPropertyBlock properties) =>
-            Host.DrawLog.Add(FormattableString.Invariant($"DrawMesh {mesh.name} cam={camera?.name} shader={material?.shader?.name} pos=({matrix.m03:0.##}, {matrix.m13:0.##}, {matrix.m23:0.##})"));
+            Host.DrawLog.Add(FormattableString.Invariant($"DrawMesh {mesh.name} cam={camera?.name} shader={material?.shader?.name} pos=({matrix.m03:0.##}, {matrix.m13:0.##}, {matrix.m23:0.##}) tint={properties?.GetColor("_TintColor").a:0.###}"));
     }
 
     public static class Gizmos

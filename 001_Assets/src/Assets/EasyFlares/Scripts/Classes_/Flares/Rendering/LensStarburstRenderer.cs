@@ -13,5 +13,19 @@ namespace ch.zentafen.Flares.Render {
             shaderName = "Easy Flares/Starburst";
             base.Initialize(style, parent);
         }
+
+        protected override void Draw(EasyFlares parent) {
+
+            if(ShouldRender(parent)) {
+                materialProperties.SetTexture(_MainTex, styleElement.ElementTexture);
+                shape.Parent = parent;
+                shape.RenderCamera = parent.RenderCamera;
+                shape.Scale = GetScaleFalloff(parent);
+                shape.FlareMaterial = materialClone;
+                shape.MaterialProperties = materialProperties;
+
+                shape.Draw();
+            }
+        }
     }
 }
