@@ -89,7 +89,7 @@ public class GameFlowTests : GameTest
         Boot();
         Play();
         MainCtrl._self.GameWin();
-        Host.Frame();
+        Host.Run(1.1f);
         var bgm = LvComplete._self.GetComponents<AudioSource>()[1];
         Assert.True(bgm.isPlaying);
         LvComplete._self.OnNextLvBtnClick();

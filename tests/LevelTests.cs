@@ -364,13 +364,20 @@ public class LevelTests : GameTest
     }
 
     [Fact]
-    public void Lv44_KuangClangsOnAFoodHit()
+    public void Lv44_KuangClangsOnEachFoodHitOnceTheLastClangHasEnded()
     {
         var lv = Part("Lv44");
         var sfx = lv.AddComponent<AudioSource>();
+        sfx.clip = new AudioClip { length = 0.5f };
         lv.AddComponent<Lv44_kuang>();
         lv.SetActive(true);
         Host.Frame();
+        Send(lv, "OnCollisionEnter", Food());
+        Assert.True(sfx.isPlaying);
+        Host.Run(0.3f);
+        Send(lv, "OnCollisionEnter", Food());
+        Host.Run(0.3f);
+        Assert.False(sfx.isPlaying);
         Send(lv, "OnCollisionEnter", new GameObject("wall"));
         Assert.False(sfx.isPlaying);
         Send(lv, "OnCollisionEnter", Food());

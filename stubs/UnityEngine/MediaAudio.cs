@@ -1,13 +1,23 @@
 // Stand-in for UnityEngine (Unity's engine API): audio, particle systems and the animator; they keep the state set on them.
+// A source plays from Play(), or from the end of PlayDelayed's delay, for its clip's length (set by the host,
+// as the scene's clip would give it), then stops; with no clip set it plays until stopped.
 namespace UnityEngine
 {
+    public class AudioClip : Object
+    {
+        public float length;
+    }
+
     public class AudioSource : Behaviour
     {
         public float volume = 1f;
-        public bool isPlaying { get; private set; }
-        public void Play() => isPlaying = true;
-        public void PlayDelayed(float delay) => isPlaying = true;
-        public void Stop() => isPlaying = false;
+        public AudioClip clip;
+        bool playing;
+        float start;
+        public bool isPlaying => playing && Time.time >= start && (clip == null || Time.time < start + clip.length);
+        public void Play() => PlayDelayed(0f);
+        public void PlayDelayed(float delay) { playing = true; start = Time.time + delay; }
+        public void Stop() => playing = false;
     }
 
     public class AudioListener : Behaviour

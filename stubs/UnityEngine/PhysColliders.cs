@@ -3,7 +3,7 @@ namespace UnityEngine
 {
     public abstract class Collider : Component
     {
-        public bool enabled = true, isTrigger;
+        public bool enabled = true;
         public Rigidbody attachedRigidbody => GetComponentInParent<Rigidbody>();
         internal abstract Vector3 LocalCenter { get; }
         internal abstract Vector3 LocalSize { get; }
@@ -30,14 +30,6 @@ namespace UnityEngine
         public Vector3 center, size = Vector3.one;
         internal override Vector3 LocalCenter => center;
         internal override Vector3 LocalSize => size;
-    }
-
-    public class SphereCollider : Collider
-    {
-        public Vector3 center;
-        public float radius = 0.5f;
-        internal override Vector3 LocalCenter => center;
-        internal override Vector3 LocalSize => Vector3.one * (2f * radius);
     }
 
     public class CapsuleCollider : Collider
