@@ -3,7 +3,7 @@ using ch.zentafen.Flares.Persistence;
 
 namespace ch.zentafen.Flares.Render {
     [Serializable]
-    public class LensGlowRenderer: FlareBaseRenderer<LensGlow, RectangleShape> {
+    public class LensGlowRenderer: RectangleFlareRenderer<LensGlow> {
 
         public LensGlowRenderer(LensGlow styleElement)
             : base(styleElement) {
@@ -12,20 +12,6 @@ namespace ch.zentafen.Flares.Render {
         public override void Initialize(FlareStyle style, EasyFlares parent) {
             shaderName = "Easy Flares/Glow";
             base.Initialize(style, parent);
-        }
-
-        protected override void Draw(EasyFlares parent) {
-
-            if(ShouldRender(parent)) {
-                materialProperties.SetTexture(_MainTex, styleElement.ElementTexture);
-                shape.Parent = parent;
-                shape.RenderCamera = parent.RenderCamera;
-                shape.Scale = GetScaleFalloff(parent);
-                shape.FlareMaterial = materialClone;
-                shape.MaterialProperties = materialProperties;
-
-                shape.Draw();
-            }
         }
     }
 }
