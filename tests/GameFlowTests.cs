@@ -106,6 +106,11 @@ public class GameFlowTests : GameTest
         Boot();
         var menu = LvChoose._self;
         menu.OnBtnMore();
+        helper.UnionAds.Instance.closeEarly = true;
+        menu.OnBtnAD();
+        Assert.False(AudioListener.pause);
+        Assert.Equal((0, 1), (PlayerPrefs.GetInt("playedLv"), MainCtrl.nowLv));
+        helper.UnionAds.Instance.closeEarly = false;
         menu.OnBtnAD();
         Host.Frame();
         Assert.Contains("[GoogleFirebase] AnalyticsLvPassByAd 1", Host.Log);

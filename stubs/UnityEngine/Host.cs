@@ -64,6 +64,7 @@ namespace UnityEngine
             Random.Reset();
             Physics.ResetStatics();
             DG.Tweening.DOTween.Clear();
+            helper.UnionAds.Instance.closeEarly = false;
         }
     }
 

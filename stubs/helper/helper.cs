@@ -1,4 +1,5 @@
-// Stand-in for the game's SDK helper (Firebase analytics and ads): logs each call; a rewarded ad completes at once.
+// Stand-in for the game's SDK helper (Firebase analytics and ads): logs each call; a rewarded ad completes at once,
+// unless the host has the user close it early.
 using System;
 using UnityEngine;
 
@@ -18,10 +19,12 @@ namespace helper
 
         public void ShowExpressInterstitialAd() => Debug.Log("[UnionAds] ShowExpressInterstitialAd");
 
+        public bool closeEarly;
+
         public void ShowExpressRewardAd(Action onReward, Action onClose)
         {
-            Debug.Log("[UnionAds] ShowExpressRewardAd: watched, reward then close");
-            onReward?.Invoke();
+            Debug.Log("[UnionAds] ShowExpressRewardAd: " + (closeEarly ? "closed early" : "watched, reward then close"));
+            if (!closeEarly) onReward?.Invoke();
             onClose?.Invoke();
         }
     }

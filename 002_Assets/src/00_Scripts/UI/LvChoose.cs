@@ -278,6 +278,7 @@ public class LvChoose : MonoBehaviour
     void AdsClose()
     {
         print("广告关闭");
+        AudioListener.pause = !MainCtrl.ifMusic;
     }
 
     public void hideBtn()
