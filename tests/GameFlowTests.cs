@@ -151,8 +151,11 @@ public class GameFlowTests : GameTest
         string shot = Path.Combine(Application.temporaryCachePath, "shared img.png");
         File.Delete(shot);
         Host.Run(3);
+        Screen.height = 1440;
         MainCtrl._self.GameWin();
         Host.Frame();
+        var texture = LvComplete._self.screenShot.GetComponent<Renderer>().material.mainTexture;
+        Assert.Equal((1080, 1440), (texture.width, texture.height));
         Assert.Contains("[GoogleFirebase] AnalyticsLvTimes 1 1", Host.Log);
         Assert.Contains("[GoogleFirebase] AnalyticsLvTime 1 3", Host.Log);
         Assert.Equal(1, PlayerPrefs.GetInt("playedLv"));
@@ -169,6 +172,8 @@ public class GameFlowTests : GameTest
         Host.Run(2);
         MainCtrl._self.GameWin();
         Assert.Contains("[GoogleFirebase] AnalyticsLvTime 2 2", Host.Log);
+        Host.Frame();
+        Assert.True(texture == null && LvComplete._self.screenShot.GetComponent<Renderer>().material.mainTexture != null);
     }
 
     [Fact]

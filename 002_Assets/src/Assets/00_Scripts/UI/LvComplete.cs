@@ -56,6 +56,7 @@ public class LvComplete : MonoBehaviour
     }
 
     string filePath;
+    Texture2D mTexture;
 
     IEnumerator CaptureByRect()
     {
@@ -63,8 +64,10 @@ public class LvComplete : MonoBehaviour
         //这是许多帖子都说的截取屏幕中特定区域的方法
         //yield按照文档的意思是在下一帧读取像素，因为还么有渲染到屏幕上，可能抓到的是黑屏
         yield return new WaitForEndOfFrame();
-        Texture2D mTexture = new Texture2D(Screen.width, (int)(Screen.width*1.5f), TextureFormat.RGB24, false);
-        Rect rect = new Rect(0, 0, Screen.width, (int)(Screen.width * 1.5f));
+        int height = Mathf.Min(Screen.height, (int)(Screen.width * 1.5f));
+        if (mTexture) Destroy(mTexture);
+        mTexture = new Texture2D(Screen.width, height, TextureFormat.RGB24, false);
+        Rect rect = new Rect(0, 0, Screen.width, height);
         mTexture.ReadPixels(rect, 0, 0);
         mTexture.Apply();
         byte[] bytes = mTexture.EncodeToPNG();
