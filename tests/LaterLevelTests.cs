@@ -341,6 +341,7 @@ public class LaterLevelTests : GameTest
         {
             Assert.False(final.activeSelf);
             Send(lv, "OnTriggerEnter", MainCtrl.nowFood._base);
+            Host.Run(0.6f);
         }
         Assert.True(final.activeSelf);
     }
@@ -357,9 +358,14 @@ public class LaterLevelTests : GameTest
         c._copy = MainScene.Add<MeshRenderer>("copy", lv);
         Parts(c, "_copy1", "_copy2", "_copy3", "_endBubble");
         c._endBubble.AddComponent<LvEnd_bubble>();
-        var ch = Part("char", c._copy1);
-        ch.AddComponent<Rigidbody>();
-        ch.AddComponent<LvEnd_char>();
+        var chars = new GameObject[13];
+        for (int i = 0; i < 13; i++)
+        {
+            chars[i] = Part("char", c._copy1);
+            chars[i].AddComponent<Rigidbody>();
+            chars[i].AddComponent<LvEnd_char>();
+        }
+        var ch = chars[0];
         lv.SetActive(true);
         Host.Run(1);
         Assert.True(c._logo.activeSelf && bgm.isPlaying && !c._copy1.activeSelf);
@@ -372,7 +378,7 @@ public class LaterLevelTests : GameTest
         var shown = new[] { c._copy2, c._copy3, c._endBubble };
         for (int i = 1; i <= 14; i++)
         {
-            Send(ch, "OnTriggerExit", i == 1 ? Food() : border);
+            Send(chars[Math.Max(i - 2, 0)], "OnTriggerExit", i == 1 ? Food() : border);
             Assert.Equal(new[] { i >= 4, i >= 8, i >= 14 }, Array.ConvertAll(shown, g => g.activeSelf));
         }
         c.GoAlert();

@@ -93,7 +93,7 @@ public class Lv60 : MonoBehaviour
             trigger1 = true;
             print("index=0");
         }
-        if (_index==1 && trigger1) {
+        if (_index==1 && trigger1 && !ifFix) {
             print("index=1");
             nowRigi = rigidbody;
             GoFix();

@@ -45,7 +45,7 @@ public class Lv62_code : MonoBehaviour
         for (int i = 0; i < codeA.Length; i++) {
             codeA[i].gameObject.SetActive(false);
         }
-        int _index = Mathf.FloorToInt(Random.value*6f);
+        int _index = Random.Range(0, 7);
         if (ifShowStar) {
             _index = 7;
         }

@@ -152,7 +152,7 @@ public class MainCtrl : MonoBehaviour
             Destroy(nowFood.gameObject);
         }
         foodStartPos = new Vector3(((DropLimit.x + DropLimit.y) / 2 + (DropLimit.y - DropLimit.x) * Random.value / 2 -  (DropLimit.y - DropLimit.x) /4) * GameCameraSet._W_half, GameCameraSet._H_half + 2, 0);
-        GameObject goFood = (GameObject)Resources.Load("Prefabs/Foods/" + FoodNameA[(int)(Random.value * FoodNameA.Length)]);
+        GameObject goFood = (GameObject)Resources.Load("Prefabs/Foods/" + FoodNameA[Random.Range(0, FoodNameA.Length)]);
         goFood.transform.localScale = new Vector3(FoodSize, FoodSize, FoodSize);
         nowFood = Instantiate(goFood, foodStartPos, Quaternion.identity).GetComponent<SingleFood>();
         AimThrow._self.movePoint.transform.position = nowFood.transform.position;

@@ -43,6 +43,7 @@ public class Lv76_trigger : MonoBehaviour
         {
             if (timeCount > 0.5f)
             {
+                timeCount = 0;
                 MainCtrl._self.CreateFood();
                 targerWhale += 0.5f;
                 if (targerWhale >= 0)

@@ -17,8 +17,9 @@ public class LvEnd_char : MonoBehaviour
     }
     private void OnTriggerExit(Collider other)
     {
-        if (other.name == "border")
+        if (other.name == "border" && !ifOut)
         {
+            ifOut = true;
             print("out");
             LvEnd._self.CharOut();
         }

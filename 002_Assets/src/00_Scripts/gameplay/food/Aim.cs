@@ -64,7 +64,7 @@ public class Aim : MonoBehaviour
     {
         Vector3 targetPosition = new Vector3(0.0f, dftHeight, 0.0f);
         GameObject newFood = Instantiate(
-            (GameObject)Resources.Load("Prefabs/Foods/"+ MainCtrl.FoodNameA[(int)(Random.value* MainCtrl.FoodNameA.Length)]),
+            (GameObject)Resources.Load("Prefabs/Foods/"+ MainCtrl.FoodNameA[Random.Range(0, MainCtrl.FoodNameA.Length)]),
              targetPosition, Quaternion.identity);
         FoodList.Add(newFood.GetComponent<SingleFood>());
         //将最新生成的食物设为当前可操控的食物

@@ -31,7 +31,7 @@ public class Lv50 : MonoBehaviour
 
         while (nextState == nowState|| nextState == 2)
         {
-            nextState = Mathf.FloorToInt(Random.value*3);
+            nextState = Random.Range(0, 3);
         }
 
         switch (nextState)
