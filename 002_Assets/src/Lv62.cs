@@ -67,7 +67,7 @@ public class Lv62 : MonoBehaviour
             codeR[i].GetComponent<Lv62_code>().GoChange();
         }
         if (foodCount>8 && foodCount<13) {
-            int starIndex = 5 + Mathf.FloorToInt(Random.value*2f);
+            int starIndex = 5 + Random.Range(0, 2);
             codeL[starIndex].GetComponent<Lv62_code>().ShowStar();
         }
     }
