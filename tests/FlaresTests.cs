@@ -162,6 +162,8 @@ public class FlaresTests : GameTest
     {
         var e = Emitter(new Vector3(0, 0, 10));
         Assert.Contains("Error: Easy Flares: The camera has not been set and there is no main camera in the scene. Please specifiy a main camera or assign one in the inspector.", Host.Log);
+        Host.Frame();
+        Assert.Contains("Error: Easy Flares: The current camera is invalid.", Host.Log);
         e.enabled = false;
         new GameObject("Box").AddComponent<FlareReceiver>();
         var cam = Cam("Main", Vector3.zero);

@@ -375,8 +375,8 @@ namespace ch.zentafen.Flares
             if (!IsValidCamera())
             {
                 Debug.Log("Null ? " + (RenderCamera == null));
-                Debug.Log("Enabled ? " + RenderCamera.enabled);
-                Debug.Log("RenderCamera.name ? " + RenderCamera.name);
+                Debug.Log("Enabled ? " + (RenderCamera != null && RenderCamera.enabled));
+                Debug.Log("RenderCamera.name ? " + (RenderCamera != null ? RenderCamera.name : "null"));
                 Debug.LogError("Easy Flares: The current camera is invalid.", RenderCamera);
                 return;
             }
