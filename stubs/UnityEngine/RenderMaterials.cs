@@ -79,6 +79,7 @@ namespace UnityEngine
         public Color GetColor(int id) => Get<Color>(id);
         public Vector4 GetVector(string name) => Get<Vector4>(Id(name));
         public Vector4 GetVector(int id) => Get<Vector4>(id);
+        public Texture GetTexture(int id) => Get<Texture>(id);
     }
 
     public class Material : Object
@@ -111,6 +112,10 @@ namespace UnityEngine
         public void SetVector(string name, Vector4 v) => props.SetVector(name, v);
         public Vector4 GetVector(string name) => props.GetVector(name);
         public void SetTexture(string name, Texture v) => props.SetTexture(name, v);
+        public void SetFloat(int id, float v) => props.SetFloat(id, v);
+        public void SetColor(int id, Color v) => props.SetColor(id, v);
+        public void SetVector(int id, Vector4 v) => props.SetVector(id, v);
+        public void SetTexture(int id, Texture v) => props.SetTexture(id, v);
         public void EnableKeyword(string k) => keywords.Add(k);
         public void DisableKeyword(string k) => keywords.Remove(k);
     }

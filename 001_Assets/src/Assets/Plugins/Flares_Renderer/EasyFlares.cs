@@ -661,10 +661,16 @@ namespace ch.zentafen.Flares
 
             Vector2 result = Vector2.zero;
 
-            for (int i = 0; i < pts.Count - 1; i++)
+            if (area == 0)
+            {
+                foreach (var p in pts) result += p;
+                return result / pts.Count;
+            }
+
+            for (int i = 0; i < pts.Count; i++)
             {
                 var p1 = pts[i];
-                var p2 = pts[i + 1];
+                var p2 = pts[(i + 1) % pts.Count];
 
                 result.x += (p1.x + p2.x) * ((p1.x * p2.y) - (p2.x * p1.y));
                 result.y += (p1.y + p2.y) * ((p1.x * p2.y) - (p2.x * p1.y));
@@ -678,10 +684,10 @@ namespace ch.zentafen.Flares
         {
             var result = 0.0f;
 
-            for ( int i = 0; i < pts.Count - 1; i++ )
+            for ( int i = 0; i < pts.Count; i++ )
             {
                 var current = pts[i];
-                var next = pts[i + 1];
+                var next = pts[( i + 1 ) % pts.Count];
 
                 result += ( current.x * next.y ) - ( next.x * current.y );
             }

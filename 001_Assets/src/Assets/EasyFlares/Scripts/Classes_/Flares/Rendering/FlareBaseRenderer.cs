@@ -348,6 +348,15 @@ namespace ch.zentafen.Flares.Render {
 
             if(ShouldRender(parent)) {
                 Vector2 screenPos = parent.ScreenPosition;
+                // Graphics.DrawTexture takes no property block: its values go into the material.
+                materialClone.SetTexture(_LensColorTex, materialProperties.GetTexture(_LensColorTex));
+                materialClone.SetColor(_TintColor, materialProperties.GetColor(_TintColor));
+                materialClone.SetFloat(_EnableMask, materialProperties.GetFloat(_EnableMask));
+                materialClone.SetVector(_Mask, materialProperties.GetVector(_Mask));
+                materialClone.SetVector(_RotationValues, materialProperties.GetVector(_RotationValues));
+                materialClone.SetFloat(_GradientMode, materialProperties.GetFloat(_GradientMode));
+                materialClone.SetVector(_OffsetScale, materialProperties.GetVector(_OffsetScale));
+                materialClone.SetVector(_SampleOffsetScale, materialProperties.GetVector(_SampleOffsetScale));
                 Graphics.DrawTexture(GetRectAt(screenPos, new Vector2(0.5f, 0.5f), GetScaleFalloff(parent)), styleElement.elementTexture, materialClone);
             }
         }
