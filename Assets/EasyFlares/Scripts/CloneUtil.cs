@@ -6,7 +6,7 @@ using UnityEngine;
 
 namespace ch.zentafen.Flares
 {
-    public static class CloneUtil6
+    public static class CloneUtil
     {
         internal static void CopyFromTo(object from, object to, PropertyInfo propertyInfo)
         {
