@@ -5,8 +5,7 @@ namespace ch.zentafen.Flares.Render
 	public static class MaterialPropertyBlockExt
 	{
 		public static void SetFloatAL(this MaterialPropertyBlock block, string name, float value) {
-			float num = RenderUtil.AutoConvert(value);
-			block.SetFloat(name, num);
+			block.SetFloat(name, RenderUtil.AutoConvert(value));
 		}
 
 		public static void SetColorAL(this MaterialPropertyBlock block, string name, Color value) {

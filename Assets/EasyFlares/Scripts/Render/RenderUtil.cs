@@ -6,22 +6,19 @@ namespace ch.zentafen.Flares.Render
 	{
 		internal static float AutoConvert(float value) {
 			bool isLinear = QualitySettings.activeColorSpace == ColorSpace.Linear;
-			float num = !isLinear ? value : RenderUtil.LinearToGamma(value);
-			return num;
+			return !isLinear ? value : LinearToGamma(value);
 		}
 
 		internal static float LinearToGamma(float c) {
 			float a = 0.055f;
 			float b = 0.0031308f;
-			float num = (double)c <= (double)b ? c * 12.92f : (1f + a) * Mathf.Pow(c, 1f / 2.2f) - a;
-			return num;
+			return c <= b ? c * 12.92f : (1f + a) * Mathf.Pow(c, 1f / 2.2f) - a;
 		}
 
 		internal static float GammaToLinear(float c) {
 			float a = 0.055f;
 			float b = 0.04045f;
-			float num = (double)c <= (double)b ? c / 12.92f : Mathf.Pow((c + a) / (1f + a), 2.2f);
-			return num;
+			return c <= b ? c / 12.92f : Mathf.Pow((c + a) / (1f + a), 2.2f);
 		}
 	}
 }
