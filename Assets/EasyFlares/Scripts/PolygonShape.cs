@@ -1,4 +1,3 @@
-using System;
 using UnityEngine;
 
 namespace ch.zentafen.Flares
@@ -11,7 +10,7 @@ namespace ch.zentafen.Flares
 		internal override void Draw() {
 			Transform cam = this.RenderCamera.transform;
 			float distance = this.RenderCamera.nearClipPlane + 0.2f;
-			float height = Mathf.Tan(this.RenderCamera.fieldOfView * ((float)Math.PI / 180f) * 0.5f) * distance * 2f;
+			float height = Mathf.Tan(this.RenderCamera.fieldOfView * Mathf.Deg2Rad * 0.5f) * distance * 2f;
 			Vector2 fromCenter = (this.ViewportPosition - new Vector2(0.5f, 0.5f)) * (1f - this.AxisPosition);
 			Vector3 pos = cam.position + cam.forward * distance + cam.right * (fromCenter.x * height * this.RenderCamera.aspect) + cam.up * (fromCenter.y * height);
 			Vector3 scale = new Vector3(height * this.Scale.x, height * this.Scale.y, 1f);

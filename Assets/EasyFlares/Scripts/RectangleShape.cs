@@ -1,4 +1,3 @@
-using System;
 using UnityEngine;
 
 namespace ch.zentafen.Flares
@@ -17,16 +16,16 @@ namespace ch.zentafen.Flares
 		internal float Distance;
 
 		internal override void Draw() {
-			float num1 = Mathf.Max(this.RenderCamera.nearClipPlane + 0.2f, this.Distance - this.RenderCamera.nearClipPlane);
-			Vector3 pos = this.Parent.RenderCamera.transform.position + this.Parent.CachedCameraTransform.forward * num1;
-			float num2 = Mathf.Tan(this.RenderCamera.fieldOfView * ((float)Math.PI / 180f) * 0.5f) * num1 * 2f;
-			Vector3 scale = new Vector3(num2 * this.RenderCamera.aspect * this.Scale.x, num2 * this.Scale.y, 1f);
+			float distance = Mathf.Max(this.RenderCamera.nearClipPlane + 0.2f, this.Distance - this.RenderCamera.nearClipPlane);
+			Vector3 pos = this.Parent.RenderCamera.transform.position + this.Parent.CachedCameraTransform.forward * distance;
+			float height = Mathf.Tan(this.RenderCamera.fieldOfView * Mathf.Deg2Rad * 0.5f) * distance * 2f;
+			Vector3 scale = new Vector3(height * this.RenderCamera.aspect * this.Scale.x, height * this.Scale.y, 1f);
 			Mesh rectangleMesh = ShapeFactory.GetRectangleMesh();
 			Matrix4x4 matrix = Matrix4x4.TRS(pos, this.RenderCamera.transform.rotation, scale);
 			Graphics.DrawMesh(rectangleMesh, matrix, this.FlareMaterial, this.Layer, this.RenderCamera, 0, this.MaterialProperties);
 			if (this.Parent.CameraMode != RenderMode.VR)
 				return;
-			pos = this.Parent.SecondaryRenderCamera.transform.position + this.Parent.SecondaryRenderCamera.transform.forward * num1;
+			pos = this.Parent.SecondaryRenderCamera.transform.position + this.Parent.SecondaryRenderCamera.transform.forward * distance;
 			matrix = Matrix4x4.TRS(pos, this.Parent.SecondaryRenderCamera.transform.rotation, scale);
 			Graphics.DrawMesh(rectangleMesh, matrix, this.FlareMaterial, this.Layer, this.Parent.SecondaryRenderCamera, 0, this.MaterialProperties);
 		}

@@ -24,27 +24,19 @@ namespace ch.zentafen.Flares
 		private static Mesh CreateRectangleMesh() {
 			Mesh mesh = new Mesh();
 			mesh.name = "RectangleFlare";
-			Vector3 vector3_1 = new Vector3(-0.5f, 0.5f, 0.0f);
-			Vector3 vector3_2 = new Vector3(0.5f, 0.5f, 0.0f);
-			Vector3 vector3_3 = new Vector3(0.5f, -0.5f, 0.0f);
-			Vector3 vector3_4 = new Vector3(-0.5f, -0.5f, 0.0f);
-			Vector2 vector2_1 = new Vector2(0.0f, 1f);
-			Vector2 vector2_2 = new Vector2(1f, 1f);
-			Vector2 vector2_3 = new Vector2(1f, 0.0f);
-			Vector2 vector2_4 = new Vector2(0.0f, 0.0f);
 			mesh.vertices = new Vector3[4]
 			{
-				vector3_1,
-				vector3_2,
-				vector3_3,
-				vector3_4
+				new Vector3(-0.5f, 0.5f, 0.0f),
+				new Vector3(0.5f, 0.5f, 0.0f),
+				new Vector3(0.5f, -0.5f, 0.0f),
+				new Vector3(-0.5f, -0.5f, 0.0f)
 			};
 			mesh.uv = new Vector2[4]
 			{
-				vector2_1,
-				vector2_2,
-				vector2_3,
-				vector2_4
+				new Vector2(0.0f, 1f),
+				new Vector2(1f, 1f),
+				new Vector2(1f, 0.0f),
+				new Vector2(0.0f, 0.0f)
 			};
 			mesh.triangles = new int[6]
 			{
@@ -69,32 +61,30 @@ namespace ch.zentafen.Flares
 				ShapeFactory.meshes[sides] = mesh;
 			else
 				ShapeFactory.meshes.Add(sides, mesh);
-			Vector2 vector2 = new Vector2(0.5f, 0.5f);
-			Vector3[] vector3Array = new Vector3[sides + 1];
-			Vector2[] vector2Array = new Vector2[sides + 1];
-			int[] numArray = new int[sides * 3];
-			float num1 = 0.0f;
-			vector3Array[sides] = new Vector3(0.0f, 0.0f, 0.0f);
-			vector2Array[sides] = new Vector2(0.5f, 0.5f);
+			Vector2 uvCenter = new Vector2(0.5f, 0.5f);
+			Vector3[] vertices = new Vector3[sides + 1];
+			Vector2[] uvs = new Vector2[sides + 1];
+			int[] triangles = new int[sides * 3];
+			float angleOffset = 0.0f;
+			vertices[sides] = new Vector3(0.0f, 0.0f, 0.0f);
+			uvs[sides] = new Vector2(0.5f, 0.5f);
 			for (int index = 0; index < sides; ++index)
 			{
-				float num2 = 0.017453292f;
-				float num3 = 6.2831855f;
-				float f = (float)index / (float)sides * num3;
-				Vector3 vector3 = new Vector3(Mathf.Sin(f + num1 * num2) * 0.5f, Mathf.Cos(f + num1 * num2) * 0.5f, 0.03f);
-				vector3Array[index + 1] = vector3;
-				vector2Array[index + 1] = (Vector2)vector3 + vector2;
+				float angle = (float)index / sides * (Mathf.PI * 2f);
+				Vector3 vertex = new Vector3(Mathf.Sin(angle + angleOffset * Mathf.Deg2Rad) * 0.5f, Mathf.Cos(angle + angleOffset * Mathf.Deg2Rad) * 0.5f, 0.03f);
+				vertices[index + 1] = vertex;
+				uvs[index + 1] = (Vector2)vertex + uvCenter;
 			}
-			int num5 = 0;
+			int rimIndex = 0;
 			for (int index = 0; index < sides * 3; index += 3)
 			{
-				numArray[index] = sides;
-				numArray[index + 1] = num5 + 1;
-				numArray[index + 2] = (num5++ + 2) % (sides + 1);
+				triangles[index] = sides;
+				triangles[index + 1] = rimIndex + 1;
+				triangles[index + 2] = (rimIndex++ + 2) % (sides + 1);
 			}
-			mesh.vertices = vector3Array;
-			mesh.triangles = numArray;
-			mesh.uv = vector2Array;
+			mesh.vertices = vertices;
+			mesh.triangles = triangles;
+			mesh.uv = uvs;
 			mesh.RecalculateNormals();
 			mesh.RecalculateBounds();
 			return mesh;
