@@ -639,7 +639,7 @@ namespace ch.zentafen.Flares
                 occludedCenter = CachedTransform.position;
             }
 
-            OcclusionFactor = 1.0f - (visibilityCounter / (float)(stepResolution + 1));
+            OcclusionFactor = 1.0f - (visibilityCounter / (stepResolution + 1));
             return OcclusionFactor <= 0f;
         }
 
