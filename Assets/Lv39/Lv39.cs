@@ -24,7 +24,7 @@ public class Lv39 : MonoBehaviour
     void Update()
     {
         timer += Time.deltaTime;
-        fire.transform.eulerAngles = new Vector3(Random.value * 60 - 30, 0, Mathf.Atan((transform.position.x-_lastX)/0.5f) * 180 / 3.1415927f * 3f);
+        fire.transform.eulerAngles = new Vector3(Random.value * 60 - 30, 0, Mathf.Atan((transform.position.x-_lastX)/0.5f) * 180 / Mathf.PI * 3f);
         if(needle.needleTargetList.Count>0){
             firework.SetActive(true);
         }else{

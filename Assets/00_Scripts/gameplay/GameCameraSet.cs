@@ -6,7 +6,7 @@ public class GameCameraSet : MonoBehaviour
     void Awake()
     {
         float screenAspect;
-        screenAspect = (float)Screen.height / (float)Screen.width;
+        screenAspect = (float)Screen.height / Screen.width;
         GetComponent<Camera>().orthographicSize = screenAspect * 9.46f / 2f;
         _H_half = GetComponent<Camera>().orthographicSize;
         _W_half = GetComponent<Camera>().orthographicSize / screenAspect;
@@ -16,7 +16,7 @@ public class GameCameraSet : MonoBehaviour
     void Update()
     {
         float screenAspect;
-        screenAspect = (float)Screen.height / (float)Screen.width;
+        screenAspect = (float)Screen.height / Screen.width;
         GetComponent<Camera>().orthographicSize = screenAspect * 9.46f/2f;
         _H_half = GetComponent<Camera>().orthographicSize;
         _W_half = GetComponent<Camera>().orthographicSize / screenAspect;
