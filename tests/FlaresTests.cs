@@ -42,7 +42,7 @@ public class FlaresTests : GameTest
     }
 
     [Fact]
-    public void F1_EmitterStateFollowsTheStandardMultiAndVrCameras()
+    public void EmitterStateFollowsTheStandardMultiAndVrCameras()
     {
         Cam("Main", Vector3.zero);
         var e = Emitter(new Vector3(0, 0, 10));
@@ -71,7 +71,7 @@ public class FlaresTests : GameTest
     }
 
     [Fact]
-    public void F2_EachOcclusionRayBlockedBeforeTheCameraLowersTheFactor()
+    public void EachOcclusionRayBlockedBeforeTheCameraLowersTheFactor()
     {
         Cam("Main", Vector3.zero);
         var e = Emitter(new Vector3(0, 0, 10));
@@ -87,7 +87,7 @@ public class FlaresTests : GameTest
     }
 
     [Fact]
-    public void F3_EachElementDrawsThroughItsRendererAndSoloElementsDrawAlone()
+    public void EachElementDrawsThroughItsRendererAndSoloElementsDrawAlone()
     {
         Cam("Main", Vector3.zero);
         var e = Emitter(new Vector3(2, 1, 20));
@@ -108,7 +108,7 @@ public class FlaresTests : GameTest
     }
 
     [Fact]
-    public void F3_TintAlphaFollowsFalloffsOcclusionLimitsOpacityAndFade()
+    public void TintAlphaFollowsFalloffsOcclusionLimitsOpacityAndFade()
     {
         Cam("Main", Vector3.zero);
         var e = Emitter(new Vector3(0, 0, 10));
@@ -138,7 +138,7 @@ public class FlaresTests : GameTest
     }
 
     [Fact]
-    public void F4_NewStyleAndEditedStyleRebuildTheRenderers()
+    public void NewStyleAndEditedStyleRebuildTheRenderers()
     {
         Cam("Main", Vector3.zero);
         var e = Emitter(new Vector3(0, 0, 10));
@@ -158,7 +158,7 @@ public class FlaresTests : GameTest
     }
 
     [Fact]
-    public void F5_ReceiverRegistersCamerasAndTheEmitterReportsAMissingCameraOrReceiver()
+    public void ReceiverRegistersCamerasAndTheEmitterReportsAMissingCameraOrReceiver()
     {
         var e = Emitter(new Vector3(0, 0, 10));
         Assert.Contains("Error: Easy Flares: The camera has not been set and there is no main camera in the scene. Please specifiy a main camera or assign one in the inspector.", Host.Log);
@@ -176,7 +176,7 @@ public class FlaresTests : GameTest
     }
 
     [Fact]
-    public void F6_ColoursConvertToGammaInLinearSpaceOnly()
+    public void ColoursConvertToGammaInLinearSpaceOnly()
     {
         float g = 1.055f * Mathf.Pow(0.5f, 1 / 2.2f) - 0.055f;
         Assert.Equal(g, RenderUtil.LinearToGamma(0.5f), 5);
@@ -194,7 +194,7 @@ public class FlaresTests : GameTest
     }
 
     [Fact]
-    public void F7_DebugModeDrawsOcclusionSamplesAndFrustumLines()
+    public void DebugModeDrawsOcclusionSamplesAndFrustumLines()
     {
         Cam("Main", Vector3.zero);
         var e = Emitter(new Vector3(0, 0, 10));

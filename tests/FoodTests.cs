@@ -16,7 +16,7 @@ public class FoodTests : GameTest
     }
 
     [Fact]
-    public void G4_ServesALevelFoodOnTheChopsticksThenAllowsAiming()
+    public void ServesALevelFoodOnTheChopsticksThenAllowsAiming()
     {
         MainScene.Build();
         var lv = ((GameObject)Resources.Load("Prefabs/Lv/Lv51")).GetComponent<LevelSettings>();
@@ -39,7 +39,7 @@ public class FoodTests : GameTest
     }
 
     [Fact]
-    public void G4_TheEleventhFoodShowsTheBlinkingHintAndTheSeventeenthAnAd()
+    public void TheEleventhFoodShowsTheBlinkingHintAndTheSeventeenthAnAd()
     {
         Boot();
         Play();
@@ -57,7 +57,7 @@ public class FoodTests : GameTest
     }
 
     [Fact]
-    public void G5_DragMovesTheFoodTwiceAsFarWithinLimitsAndReleaseDropsIt()
+    public void DragMovesTheFoodTwiceAsFarWithinLimitsAndReleaseDropsIt()
     {
         Boot();
         Play();
@@ -86,7 +86,7 @@ public class FoodTests : GameTest
     }
 
     [Fact]
-    public void G5_AFoodNotSettledAfterSixtySecondsIsReplaced()
+    public void AFoodNotSettledAfterSixtySecondsIsReplaced()
     {
         Boot();
         Play();
@@ -101,7 +101,7 @@ public class FoodTests : GameTest
     }
 
     [Fact]
-    public void G6_ARestingFoodWinsAfterTheStayTime()
+    public void ARestingFoodWinsAfterTheStayTime()
     {
         Boot();
         Play();
@@ -113,7 +113,7 @@ public class FoodTests : GameTest
     }
 
     [Fact]
-    public void G6_WhereStayCannotWinARestingFoodIsReplacedWithTheDisappearEffect()
+    public void WhereStayCannotWinARestingFoodIsReplacedWithTheDisappearEffect()
     {
         Boot();
         Play();
@@ -129,7 +129,7 @@ public class FoodTests : GameTest
     }
 
     [Fact]
-    public void G6_AMultiFoodLevelKeepsRestingFoodsUntilTheNextLevelLoads()
+    public void AMultiFoodLevelKeepsRestingFoodsUntilTheNextLevelLoads()
     {
         MainScene.Build();
         ((GameObject)Resources.Load("Prefabs/Lv/Lv51")).GetComponent<LevelSettings>().ifMutipleFood = true;
@@ -147,7 +147,7 @@ public class FoodTests : GameTest
     }
 
     [Fact]
-    public void G6_AFoodOffTheBottomIsReplacedButNotBeforeTheDropAnimationEnds()
+    public void AFoodOffTheBottomIsReplacedButNotBeforeTheDropAnimationEnds()
     {
         Boot();
         Play();
@@ -165,7 +165,7 @@ public class FoodTests : GameTest
     }
 
     [Fact]
-    public void G13_AimCreatesAFoodThatFollowsTheMouseAndDropsOnStop()
+    public void AimCreatesAFoodThatFollowsTheMouseAndDropsOnStop()
     {
         Boot();
         var root = Part("Aim");

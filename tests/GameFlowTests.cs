@@ -7,7 +7,7 @@ using Xunit;
 public class GameFlowTests : GameTest
 {
     [Fact]
-    public void G1_BootCreatesTheSaveSizesTheCameraAndLoadsLevelOneWithItsSettings()
+    public void BootCreatesTheSaveSizesTheCameraAndLoadsLevelOneWithItsSettings()
     {
         MainScene.Build();
         PlayerPrefs.SetInt("s3", 1);
@@ -30,7 +30,7 @@ public class GameFlowTests : GameTest
     }
 
     [Fact]
-    public void G1_BootReadsTheSavedLevelMusicOffAndStarCount()
+    public void BootReadsTheSavedLevelMusicOffAndStarCount()
     {
         MainScene.Build();
         foreach (var (key, value) in new[] { ("nowLv", 2), ("playedLv", 3), ("ifVib", 0), ("ifMusic", 0), ("starCount", 5), ("s1", 1) })
@@ -43,7 +43,7 @@ public class GameFlowTests : GameTest
     }
 
     [Fact]
-    public void G2_MenuBoundsLastAndNextByProgressAndAChangedLevelReloads()
+    public void MenuBoundsLastAndNextByProgressAndAChangedLevelReloads()
     {
         MainScene.Build();
         PlayerPrefs.SetInt("nowLv", 1);
@@ -67,7 +67,7 @@ public class GameFlowTests : GameTest
     }
 
     [Fact]
-    public void G2_GoFadesTheMenuOutStartsPlayAndServesOneFood()
+    public void GoFadesTheMenuOutStartsPlayAndServesOneFood()
     {
         Boot();
         LvChoose._self.OnBtnMore();
@@ -84,7 +84,7 @@ public class GameFlowTests : GameTest
     }
 
     [Fact]
-    public void G10_NextLevelStopsTheMusicHidesTheScreenAndLoadsLevelTwo()
+    public void NextLevelStopsTheMusicHidesTheScreenAndLoadsLevelTwo()
     {
         Boot();
         Play();
@@ -101,7 +101,7 @@ public class GameFlowTests : GameTest
     }
 
     [Fact]
-    public void G11_SkipByAdSavesProgressAsForAPassAndLoadsTheNextLevel()
+    public void SkipByAdSavesProgressAsForAPassAndLoadsTheNextLevel()
     {
         Boot();
         var menu = LvChoose._self;
@@ -125,7 +125,7 @@ public class GameFlowTests : GameTest
     }
 
     [Fact]
-    public void G3_SettingsSwitchMusicAndVibrationAndSaveThem()
+    public void SettingsSwitchMusicAndVibrationAndSaveThem()
     {
         Boot();
         LvChoose._self.OnBtnMore();
@@ -144,7 +144,7 @@ public class GameFlowTests : GameTest
     }
 
     [Fact]
-    public void G7_WinSavesProgressWritesTheScreenshotAndClearsTheLevel()
+    public void WinSavesProgressWritesTheScreenshotAndClearsTheLevel()
     {
         Boot();
         Play();
@@ -177,7 +177,7 @@ public class GameFlowTests : GameTest
     }
 
     [Fact]
-    public void G8_StarIsCountedOncePerLevelThenTheWinShows()
+    public void StarIsCountedOncePerLevelThenTheWinShows()
     {
         Boot();
         Play();
@@ -196,7 +196,7 @@ public class GameFlowTests : GameTest
     }
 
     [Fact]
-    public void G9_ShareSendsTheScreenshotFile()
+    public void ShareSendsTheScreenshotFile()
     {
         Boot();
         Play();
@@ -208,7 +208,7 @@ public class GameFlowTests : GameTest
     }
 
     [Fact]
-    public void G12_PostProcessingIsOnOnlyWhilePlayingWithoutStarAnimation()
+    public void PostProcessingIsOnOnlyWhilePlayingWithoutStarAnimation()
     {
         Boot();
         var volume = Camera.main.GetComponent<Volume>();
